@@ -16,15 +16,15 @@ public class Calculator : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        vm = double.Parse(PlayerPrefs.GetString("vm"));
-        vt = double.Parse(PlayerPrefs.GetString("vt"));
-        xnt = double.Parse(PlayerPrefs.GetString("xnt"));
-        xnp = double.Parse(PlayerPrefs.GetString("xnp"));
-        hedeg = double.Parse(PlayerPrefs.GetString("hegeg"));
-        rt1 = double.Parse(PlayerPrefs.GetString("xplane"));
-        rt2 = double.Parse(PlayerPrefs.GetString("yplane"));
-        rm1 = double.Parse(PlayerPrefs.GetString("xrocket"));
-        rm2 = double.Parse(PlayerPrefs.GetString("yrocket"));
+        vm = PlayerPrefs.GetFloat("vm");
+        vt = PlayerPrefs.GetFloat("vt");
+        xnt = PlayerPrefs.GetFloat("xnt");
+        xnp = PlayerPrefs.GetFloat("xnp");
+        hedeg = PlayerPrefs.GetFloat("hedeg");
+        rt1 = PlayerPrefs.GetFloat("rt1");
+        rt2 = PlayerPrefs.GetFloat("rt2");
+        rm1 = PlayerPrefs.GetFloat("rm1");
+        rm2 = PlayerPrefs.GetFloat("rm2");
         plane.transform.position = new Vector3((float)rt1, (float)rt2, 0);
         rocket.transform.position = new Vector3((float)rm1, (float)rm2, 0);
     }

@@ -16,7 +16,7 @@ namespace UnityEngine
     // Kept in memory for the run.
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        static readonly Dictionary<string, float> values = new Dictionary<string, float>();
 
         public static void SetFloat(string key, float value)
         {
@@ -25,12 +25,7 @@ namespace UnityEngine
 
         public static float GetFloat(string key)
         {
-            return values.TryGetValue(key, out object value) && value is float f ? f : 0;
-        }
-
-        public static string GetString(string key)
-        {
-            return values.TryGetValue(key, out object value) && value is string s ? s : "";
+            return values.TryGetValue(key, out float value) ? value : 0;
         }
     }
 
