@@ -51,7 +51,8 @@ public static class Player
                     Input.SetAxis(words[1], float.Parse(words[2]));
                     break;
                 case "frames":
-                    for (int i = 0; i < int.Parse(words[1]); i++)
+                    int count = int.Parse(words[1]);
+                    for (int i = 0; i < count; i++)
                     {
                         SceneManager.RunFrame();
                     }
