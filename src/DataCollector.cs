@@ -66,7 +66,7 @@ public class DataCollector : MonoBehaviour
         rm2 = PlayerPrefs.GetFloat("rm2");
 
         beta = 0;
-        maxScore = 0;
+        getMaxScore();
         oldXnc = 0;
         totalXnc = 0;
 
@@ -288,8 +288,9 @@ public class DataCollector : MonoBehaviour
         vtm2 = vt2-vm2;
         vc = -(rtm1*vtm1 + rtm2*vtm2)/rtm;
 
-        // Here xnc is formed from xlam rather than from a line-of-sight rate.
-        xnc = xnp*vc*xlam;
+        // Proportional navigation: xnp times vc times the line-of-sight rate.
+        xlamd = (rtm1*vtm2-rtm2*vtm1)/(rtm*rtm);
+        xnc = xnp*vc*xlamd;
         am1 = -xnc*Math.Sin(xlam);
         am2 = xnc*Math.Cos(xlam);
         betad = xnt/vt;
@@ -311,9 +312,8 @@ public class DataCollector : MonoBehaviour
         double angle = Math.Atan2(rt2 - rm2, rt1 - rm1);
         if (angle > -Math.PI && angle < 0)
         {
-            angle = Math.Abs(angle);
             angle = angle * 180 / Math.PI;
-            angle += 180;
+            angle += 360;
         }
         else
         {

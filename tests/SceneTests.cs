@@ -78,6 +78,19 @@ public class SceneTests
     }
 
     [Fact]
+    public void TheRocketAboveThePlanePointsDownAtIt()
+    {
+        GUI.Type(3, "20000");
+        Press("Start");
+        SceneManager.RunFrame();
+
+        Vector3 plane = GameObject.Find("plane").transform.position;
+        Vector3 rocket = GameObject.Find("rocket").transform.position;
+        double angle = Math.Atan2(plane.y - rocket.y, plane.x - rocket.x) * 180 / Math.PI;
+        Assert.Equal(-angle, GameObject.Find("rocket").transform.eulerAngles.x, 0.01);
+    }
+
+    [Fact]
     public void StartWithAnEmptiedFieldLogsTheParseErrorAndStays()
     {
         TextWriter console = Console.Out;
@@ -98,6 +111,8 @@ public class SceneTests
         Chase();
 
         Assert.True(double.Parse(Shown("RTM: ")) <= 100);
+        // On a collision course the line of sight does not turn, so no acceleration is commanded.
+        Assert.Equal(0, double.Parse(Shown("XNC: ")), 1e-6);
     }
 
     [Fact]
@@ -169,5 +184,13 @@ public class SceneTests
         Assert.Equal(12, rows.Length);
         Assert.Equal("0", File.ReadAllText(Path.Combine(results, "max_score")).Trim());
         Assert.NotNull(GameObject.Find("StartScene"));
+
+        // Below a stored max score, Exit keeps the saved track and max_score.
+        File.WriteAllText(Path.Combine(results, "max_score"), "1000000\n");
+        string[] saved = Directory.GetFiles(results);
+        Press("Start");
+        Press("Exit");
+        Assert.Equal(saved, Directory.GetFiles(results));
+        Assert.Equal("1000000", File.ReadAllText(Path.Combine(results, "max_score")).Trim());
     }
 }
